@@ -20,8 +20,8 @@ check '--help: nothing printed or written' '[ -z "$out" ] && [ ! -e "$xml" ]'
 
 mv "$bin/IbLink.exe" "$bin/IbLink.off"
 ok 'IBLink saknas' & run -s 191212121212
-wait $!
-check 'IbLink missing: box shown, nothing written, program ends' '[ $? = 0 ] && [ $rc = 0 ] && [ ! -e "$xml" ]'
+wait $!; shown=$?
+check 'IbLink missing: box shown, nothing written, program ends' '[ $shown = 0 ] && [ $rc = 0 ] && [ ! -e "$xml" ]'
 mv "$bin/IbLink.off" "$bin/IbLink.exe"
 
 run -s 191212121212 -f Åsa -l Öberg -p 4711
@@ -33,8 +33,8 @@ check 'century removed only by true' '[[ $removed == *" SSN=1212121212 in "* && 
 
 rm "$xml"; mkdir "$xml"
 ok & run -s 191212121212
-wait $!
-check 'write failure: box shown, IbLink still started' '[ $? = 0 ] && [[ $out == IbLink:* ]]'
+wait $!; shown=$?
+check 'write failure: box shown, IbLink still started' '[ $shown = 0 ] && [[ $out == IbLink:* ]]'
 
 echo "$pass passed, $fail failed"
 [ $fail = 0 ]
