@@ -59,17 +59,16 @@ namespace SelsaTor
 				normalizedSSN = SSN.Substring(2, normalizedSSN.Length -2);
 			}
 
-			// Values are concatenated without escaping, so names containing markup characters
-			// change the XML structure.
+			// Values are escaped, so names containing markup characters keep the XML structure.
 			string xml = "<?xml version=\"1.0\" encoding=\"ISO-8859-1\"?>" +
 				"<IbLink><AppData><Host><Name></Name><IP></IP><HWnd></HWnd></Host>" +
 				"<Link><Name>Lanmevio</Name><Mode>Foreground</Mode><UniqueID>SSN</UniqueID><Date></Date><Time></Time></Link>" +
 				"</AppData><LanmevioData><Patient>" +
-				"<PatID>" + patientManagementId + "</PatID>" +
-				"<Name>" + lastName + "</Name>" +
-				"<FirstName>" + firstName + "</FirstName>" +
+				"<PatID>" + System.Security.SecurityElement.Escape(patientManagementId) + "</PatID>" +
+				"<Name>" + System.Security.SecurityElement.Escape(lastName) + "</Name>" +
+				"<FirstName>" + System.Security.SecurityElement.Escape(firstName) + "</FirstName>" +
 				"<BirthDate>1900-01-01</BirthDate>" +
-				"<SSN>" + normalizedSSN + "</SSN>" +
+				"<SSN>" + System.Security.SecurityElement.Escape(normalizedSSN) + "</SSN>" +
 				"<Gender></Gender>" +
 				"<Address1></Address1>" +
 				"<Address2></Address2>" +

@@ -27,6 +27,8 @@ mv "$bin/IbLink.off" "$bin/IbLink.exe"
 run -s 191212121212 -f Åsa -l Öberg -p 4711
 check 'patient handed over in ISO-8859-1' '[ $rc = 0 ] && [ "$out" = "IbLink: PatID=4711 Name=Öberg FirstName=Åsa SSN=191212121212 in $TEMP" ] &&
 	LC_ALL=C grep -q "$(printf "<FirstName>\305sa<")" "$xml"'
+run -s 191212121212 -f 'Anna & Eva' -l '<Ek>'
+check 'markup in names reaches IbLink as text' '[[ $out == *" Name=<Ek> FirstName=Anna & Eva SSN="* ]]'
 run -s 191212121212 -r TRUE; removed=$out
 run --SSN 191212121212 --RemoveCenturyFromSSN yes
 check 'century removed only by true' '[[ $removed == *" SSN=1212121212 in "* && $out == *" SSN=191212121212 in "* ]]'
