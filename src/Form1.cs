@@ -26,17 +26,19 @@ namespace SelsaTor
 				Options options = new Options();
 				if(CommandLine.CommandLineParser.Default.ParseArguments(Args, options))
 				{
-					WriteXml(options.FirstName, 
+					if(WriteXml(options.FirstName, 
 						options.LastName, 
 						options.SSN, 
 						options.PatientManagementId, 
-						options.RemoveCenturyFromSSN);
-					// The companion is started with the temp folder as its working directory,
-					// while the exchange file is written to the startup folder.
-					System.Diagnostics.Process.Start(new ProcessStartInfo { WorkingDirectory = System.Environment.GetEnvironmentVariable("TEMP"),
-																				   FileName = Application.StartupPath + "\\IbLink.exe", 
-																				   UseShellExecute = false
-					});
+						options.RemoveCenturyFromSSN) != null)
+					{
+						// The companion is started with the temp folder as its working directory,
+						// while the exchange file is written to the startup folder.
+						System.Diagnostics.Process.Start(new ProcessStartInfo { WorkingDirectory = System.Environment.GetEnvironmentVariable("TEMP"),
+																					   FileName = Application.StartupPath + "\\IbLink.exe", 
+																					   UseShellExecute = false
+						});
+					}
 				}
 			}
 			else
@@ -99,8 +101,9 @@ namespace SelsaTor
 			}
 			catch (Exception ex)
 			{
-				// On a write failure the message is shown and the companion is still started.
+				// On a write failure the message is shown and the companion is not started.
 				MessageBox.Show(ex.Message);
+				return null;
 			}
 			return xml;
 		}

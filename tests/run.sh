@@ -36,7 +36,7 @@ check 'century removed only by true' '[[ $removed == *" SSN=1212121212 in "* && 
 rm "$xml"; mkdir "$xml"
 ok & run -s 191212121212
 wait $!; shown=$?
-check 'write failure: box shown, IbLink still started' '[ $shown = 0 ] && [[ $out == IbLink:* ]]'
+check 'write failure: box shown, IbLink not started' '[ $shown = 0 ] && [ -z "$out" ]'
 
 echo "$pass passed, $fail failed"
 [ $fail = 0 ]
